@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+public class CheckManager : Singleton<CheckManager>
+{
+	private List<Type> m_aChecks;
+	
+	public List<StatusError> mGlobalStatusError;
+	
+	private Assembly m_asm;
+
+	public CheckManager()
+	{
+		m_aChecks 				= new List<Type>();
+		mGlobalStatusError 		= new List<StatusError>();
+		
+		Initialize();
+	}
+	
+	
+	private void Initialize()
+	{
+		// The checks are found by reflection in the assembly that creates this singleton.
+		Assembly asm = Assembly.GetCallingAssembly();
+		Type[] types = asm.GetTypes();
+		foreach (Type t in types)
+		{
+			if (t.IsClass && !t.IsAbstract)
+			{
+				// Only concrete subclasses of SceneCheck are listed.
+				bool apply = t.IsSubclassOf(asm.GetType("SceneCheck"));
+				if (apply && !HasEditorParam(t))
+					m_aChecks.Add(t);
+			}
+		}
+		m_asm = asm;
+	}
+	
+	public List<Type> GetChecksClassList()
+	{
+		return m_aChecks;
+	}
+	
+	// Este tipo de atributos no existen en Unity 4
+	static bool HasEditorParam(MemberInfo member)
+	{
+		return false;
+	}
+
+	public void ExecuteCheckList()
+	{
+		mGlobalStatusError.Clear();
+		
+		foreach(Type ns in m_aChecks)
+		{
+			if (ns != null)
+			{
+				SceneCheck newEvent = m_asm.CreateInstance(ns.FullName,true,BindingFlags.CreateInstance,null,null,null,null) as SceneCheck;
+				// A single instance that fails to create stops the run, and the list is then left
+				// unsorted.
+				if(newEvent == null)
+					return;
+				
+				mGlobalStatusError.AddRange(newEvent.ExecuteCheck());
+			}
+		}
+		
+		// Sorting compares enum names as strings, so the order is alphabetical, not by severity
+		// value.
+		mGlobalStatusError.Sort(delegate(StatusError p1, StatusError p2) { return Enum.GetName(typeof(ErrorLevel), p1.errorLevel).CompareTo(Enum.GetName(typeof(ErrorLevel), p2.errorLevel)); });
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using System.Collections;
+
+public class MelratorConvHammond : MonoBehaviour {
+	
+	public GameObject objetoTexto;
+	
+	MelratorGUITexT someScript;
+	
+	void OnTriggerEnter()
+	{
+		someScript = objetoTexto.GetComponent<MelratorGUITexT>();	
+		// The coroutine is started by name, so renaming LanzaConv breaks this without a compile
+		// error.
+		StartCoroutine("LanzaConv");
+	}
+	
+	IEnumerator LanzaConv()
+	{
+		StartCoroutine(someScript.LanzarTexto("Hammond: Dirijase a la sala del Stargate", 2f));
+		// This waits as long as the first caption is shown before the second line appears.
+		yield return new WaitForSeconds(2);
+		StartCoroutine(someScript.LanzarTexto("Hammond: sus compañeros le esperan alli", 4f));
+	
+	}
+	
+}
