@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CameraPursuit : MonoBehaviour
+{
+	public bool ShowGUI = true;
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CombatBulletCounter : MonoBehaviour
+{
+	public int bulletCount = 6;
+	public List<GameObject> bullets = new List<GameObject>();
+
+	// Builds one bullet icon under the panel for each bullet of the count.
+	public void CreateBullets()
+	{
+		for (int i = 0; i < bulletCount; i++)
+		{
+			GameObject bullet = new GameObject("Bullet" + i);
+			bullet.transform.parent = transform;
+			bullets.Add(bullet);
+		}
+	}
+}

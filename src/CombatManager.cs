@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CombatManager : MonoBehaviour
+{
+	public bool isInCombat = false;
+}

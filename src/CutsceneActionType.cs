@@ -1,0 +1,11 @@
+public enum CutsceneActionType
+{
+	CameraAnim,
+	Animation,
+	Text,
+	ConversationText,
+	LaunchParticle,
+	LipSync,
+	PlaySound,
+	MoodChange
+}

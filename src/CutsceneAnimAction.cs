@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CutsceneAnimAction : CutsceneAction
+{
+	public bool IsMaintainAnimation { get; set; }
+}

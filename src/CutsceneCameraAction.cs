@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CutsceneCameraAction : CutsceneAction
+{
+	public Camera TargetCamera { get; set; }
+}

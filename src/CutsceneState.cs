@@ -1,0 +1,9 @@
+public enum CutsceneState
+{
+	Stopped,
+	Playing,
+	Paused,
+	Qte,
+	TapOK,
+	TapWrong
+}

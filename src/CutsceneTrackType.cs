@@ -1,0 +1,8 @@
+public enum CutsceneTrackType
+{
+	Camera,
+	Text,
+	Sound,
+	Event,
+	QTE
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class Entity : MonoBehaviour
+{
+	public GameObject modelObject;
+	public AnimationClip defaultAnimation;
+	public bool useDefaultAnimation = true;
+
+	public bool UseDefaultAnimation()
+	{
+		return useDefaultAnimation;
+	}
+
+	public void PlayIdle()
+	{
+		PlayIdle(true);
+	}
+
+	// The model goes back to its idle clip, cross-faded or at once.
+	public void PlayIdle(bool crossFade)
+	{
+		Animation anim = modelObject != null ? modelObject.animation : animation;
+		if (anim == null || defaultAnimation == null)
+			return;
+		if (anim[defaultAnimation.name] == null)
+			anim.AddClip(defaultAnimation, defaultAnimation.name);
+		if (crossFade)
+			anim.CrossFade(defaultAnimation.name, Global.crossFadeTime);
+		else
+			anim.Play(defaultAnimation.name);
+	}
+}

@@ -1,0 +1,5 @@
+public enum ErrorLevel
+{
+	Error,
+	Warning
+}

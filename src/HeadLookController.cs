@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HeadLookController : MonoBehaviour
+{
+	public bool Active { get; set; }
+}

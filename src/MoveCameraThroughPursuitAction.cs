@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MoveCameraThroughPursuitAction : MonoBehaviour
+{
+	public bool ShowGUI = true;
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// The one HUD button shared by every point of interest; it keeps what the last trigger set.
+/// </summary>
+public class PointOfInterestButton : MonoBehaviour
+{
+	public PointOfInterestTrigger trigger;
+	public Vector3 pointOfInterest;
+	public bool hasCameraPosition;
+	public Vector3 cameraPosition;
+	public int dialogID;
+	public int minFOV;
+	public float waitTime;
+
+	public void SetPointOfInterest(PointOfInterestTrigger trigger, Vector3 poi, Vector3 cameraPos, int dialogID, int minFOV, float waitTime)
+	{
+		SetPointOfInterest(trigger, poi, dialogID, minFOV, waitTime);
+		hasCameraPosition = true;
+		cameraPosition = cameraPos;
+	}
+
+	public void SetPointOfInterest(PointOfInterestTrigger trigger, Vector3 poi, int dialogID, int minFOV, float waitTime)
+	{
+		this.trigger = trigger;
+		pointOfInterest = poi;
+		hasCameraPosition = false;
+		this.dialogID = dialogID;
+		this.minFOV = minFOV;
+		this.waitTime = waitTime;
+	}
+}

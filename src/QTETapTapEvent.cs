@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class QTETapTapEvent
+{
+	public void OnShowCorrect()
+	{
+	}
+
+	public void OnShowWrong()
+	{
+	}
+}

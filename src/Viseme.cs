@@ -1,0 +1,5 @@
+public class Viseme
+{
+	public string clip;
+	public float weight;
+}
