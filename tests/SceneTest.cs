@@ -12,6 +12,7 @@ public abstract class SceneTest
 	protected SceneTest()
 	{
 		PlayerLoop.Clear();
+		PlayerLoop.throwExceptions = true;
 		PlayerPrefs.DeleteAll();
 		Application.loadedLevelName = "TestLevel";
 	}
