@@ -1,10 +1,8 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public class CombatBulletCounter : MonoBehaviour
 {
 	public int bulletCount = 6;
-	public List<GameObject> bullets = new List<GameObject>();
 
 	// Builds one bullet icon under the panel for each bullet of the count.
 	public void CreateBullets()
@@ -13,7 +11,6 @@ public class CombatBulletCounter : MonoBehaviour
 		{
 			GameObject bullet = new GameObject("Bullet" + i);
 			bullet.transform.parent = transform;
-			bullets.Add(bullet);
 		}
 	}
 }

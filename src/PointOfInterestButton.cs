@@ -7,8 +7,8 @@ public class PointOfInterestButton : MonoBehaviour
 {
 	public PointOfInterestTrigger trigger;
 	public Vector3 pointOfInterest;
-	public bool hasCameraPosition;
-	public Vector3 cameraPosition;
+	// Null when the trigger gave no camera point.
+	public Vector3? cameraPosition;
 	public int dialogID;
 	public int minFOV;
 	public float waitTime;
@@ -16,7 +16,6 @@ public class PointOfInterestButton : MonoBehaviour
 	public void SetPointOfInterest(PointOfInterestTrigger trigger, Vector3 poi, Vector3 cameraPos, int dialogID, int minFOV, float waitTime)
 	{
 		SetPointOfInterest(trigger, poi, dialogID, minFOV, waitTime);
-		hasCameraPosition = true;
 		cameraPosition = cameraPos;
 	}
 
@@ -24,7 +23,7 @@ public class PointOfInterestButton : MonoBehaviour
 	{
 		this.trigger = trigger;
 		pointOfInterest = poi;
-		hasCameraPosition = false;
+		cameraPosition = null;
 		this.dialogID = dialogID;
 		this.minFOV = minFOV;
 		this.waitTime = waitTime;

@@ -93,8 +93,16 @@ namespace UnityEngine
 		{
 			var co = new Coroutine(routine) { method = method };
 			routines.Add(co);
-			co.Run();
+			Resume(co);
 			return co;
+		}
+
+		// Unity resumes waits in the order they were made: a routine goes to the back each time it yields.
+		void Resume(Coroutine c)
+		{
+			c.Run();
+			if (routines.Remove(c))
+				routines.Add(c);
 		}
 
 		public void StopCoroutine(string methodName) => Stop(c => c.method == methodName);
@@ -117,7 +125,7 @@ namespace UnityEngine
 					Messages.Call(this, i.name);
 			foreach (var c in routines.ToArray())
 				if (c.Ready)
-					c.Run();
+					Resume(c);
 			routines.RemoveAll(c => c.done);
 		}
 
