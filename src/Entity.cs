@@ -2,13 +2,15 @@ using UnityEngine;
 
 public class Entity : MonoBehaviour
 {
+	// The child model: its Animation holds the body and facial clips, and its name keys the facial data.
 	public GameObject modelObject;
 	public AnimationClip defaultAnimation;
 	public bool useDefaultAnimation = true;
 
+	// A cutscene seek resets the character to this idle clip, so there must be one.
 	public bool UseDefaultAnimation()
 	{
-		return useDefaultAnimation;
+		return useDefaultAnimation && defaultAnimation != null;
 	}
 
 	public void PlayIdle()

@@ -1,3 +1,4 @@
+// Base of the lip sync sources (PhonemeSyncModule); nothing calls through it.
 public class LipSyncModule
 {
 }

@@ -1,3 +1,4 @@
+// A mouth pose: the animation state FacialSystem fades in and the weight it fades to.
 public class Viseme
 {
 	public string clip;
