@@ -7,6 +7,9 @@ public class NonCinematicDialogContainer : MonoBehaviour
 	
 	void Start ()
 	{
+		foreach(NonCinematicDialog dialog in dialogList)
+			if(dialog.enabled)
+				dialog.Init();
 	}
 	
 	/// <summary>
