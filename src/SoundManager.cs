@@ -23,13 +23,18 @@ public class SoundManager
 		return source;
 	}
 
-	// A sound is known by its source's name and by its clip's.
+	// A sound is known by its clip's name and by the name of any AudioSource holding that clip
+	// (a dialog sentence's attached sound).
 	public static void StopSound(string name)
 	{
+		List<AudioClip> clips = new List<AudioClip>();
+		foreach (AudioSource holder in Object.FindObjectsOfType(typeof(AudioSource)))
+			if (holder.name == name)
+				clips.Add(holder.clip);
 		sounds.RemoveAll(delegate(AudioSource s) { return s == null; });
 		foreach (AudioSource source in sounds)
 		{
-			if (source.name == name || (source.clip != null && source.clip.name == name))
+			if (source.clip != null && (source.clip.name == name || clips.Contains(source.clip)))
 				source.Stop();
 		}
 	}
