@@ -7,5 +7,6 @@ public enum CutsceneActionType
 	LaunchParticle,
 	LipSync,
 	PlaySound,
-	MoodChange
+	MoodChange,
+	Event
 }

@@ -1,5 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 
+/// <summary>
+/// A track of a cutscene group: actions of one kind on the timeline (each action's group is the
+/// group holding the track).
+/// </summary>
 public class CutsceneTrack
 {
 	public CutsceneTrackType type;
@@ -10,8 +15,10 @@ public class CutsceneTrack
 		this.type = type;
 	}
 
+	// The actions whose time overlaps [start, end], by start time; one still running at start
+	// counts.
 	public CutsceneAction[] GetActionsInInterval(float start, float end)
 	{
-		return actions.ToArray();
+		return actions.Where(a => a != null && a.StartSecond <= end && a.EndSecond >= start).OrderBy(a => a.StartSecond).ToArray();
 	}
 }
