@@ -49,22 +49,64 @@ static class Program
 		dialog.sentenceList.Add(Line("The village is not safe.", null));
 		new GameObject("Dialogs").AddComponent<NonCinematicDialogContainer>().dialogList.Add(dialog);
 
+		Conversation conversation = Conversation();
+
 		string shown = null;
-		for (int frame = 0; frame < 60; frame++)
+		for (int frame = 0; frame < 100; frame++)
 		{
 			PlayerLoop.Step(0.1f);
-			GameObject panel = gameParams.NonCinematicDialogPanel;
-			// The player walks from the NPC towards the checkpoint.
+			// The player walks from the NPC to the checkpoint, where the conversation starts.
 			player.transform.position = new Vector3(frame * 0.1f, 0, 0);
 			if (frame == 40)
+			{
 				checkpoint.SendMessage("OnTriggerEnter", player.collider);
-			string now = panel.activeSelf ? panel.transform.Find("Label").GetComponent<UILabel>().text : null;
+				conversation.Run();
+			}
+			string now = Shown(gameParams.NonCinematicDialogPanel) ?? Shown(gameParams.CinematicDialogPanel);
 			if (now != shown && now != null)
 				Debug.Log("Subtitle: " + now);
 			shown = now;
+			if (frame == 41 || frame == 90)
+				Debug.Log("In cinematic: " + Global.Instance.gameManager.IsInCinematic);
 		}
 		Debug.Log("HUD panels: " + GameObject.Find("HUD").transform.childCount);
 		Debug.Log("Checkpoint saved: " + PlayerPrefs.GetString("Profile0_Checkpoint"));
+	}
+
+	static string Shown(GameObject panel)
+	{
+		return panel.activeSelf ? panel.transform.Find("Label").GetComponent<UILabel>().text : null;
+	}
+
+	// A conversation whose cutscene has one camera shot and two lines.
+	static Conversation Conversation()
+	{
+		Conversation conversation = new GameObject("Conversation").AddComponent<Conversation>();
+		GameObject scene = Cutscene.CreateCutscene();
+		scene.transform.parent = conversation.transform;
+		Cutscene cutscene = scene.GetComponent<Cutscene>();
+		cutscene.duration = cutscene.outPoint = 4;
+		conversation.MainBranch.cutscene = cutscene;
+		CutsceneCameraAction shot = Action<CutsceneCameraAction>(cutscene.GetGroup(0), 0, 4);
+		shot.targetCamera = new GameObject("Shot", typeof(Camera)).camera;
+		shot.targetCamera.enabled = false;
+		CutsceneSubtitleAction line = Action<CutsceneSubtitleAction>(cutscene.GetGroup(1), 0.5f, 1.5f);
+		line.entityName = "Hammond";
+		line.text = "Welcome back.";
+		line = Action<CutsceneSubtitleAction>(cutscene.GetGroup(1), 2.2f, 1.5f);
+		line.entityName = "Carter";
+		line.text = "Thank you, sir.";
+		return conversation;
+	}
+
+	static T Action<T>(CutsceneGroup group, float start, float duration) where T : CutsceneAction
+	{
+		T action = ScriptableObject.CreateInstance<T>();
+		action.group = group;
+		action.startSecond = start;
+		action.durationSeconds = duration;
+		group.GetTrack(0).actions.Add(action);
+		return action;
 	}
 
 	// An NPC whose model has the clips its facial data names (blank placeholders).

@@ -26,18 +26,7 @@ public class CutsceneTests : SceneTest
 
 	void Level(bool branches = false, string speaker = "Tealc")
 	{
-		new GameObject("HUD");
-		GameObject camera = new GameObject("Main Camera", typeof(Camera));
-		camera.tag = "MainCamera";
-		GameObject manager = new GameObject("GameManager");
-		manager.SetActive(false);
-		manager.AddComponent<GameManager>();
-		manager.AddComponent<CombatManager>();
-		manager.AddComponent<TouchControl>();
-		gameParams = manager.AddComponent<GameParams>();
-		gameParams.camera2D = camera.camera;
-		gameParams.activePlayer = new GameObject("Player", typeof(PlayerController));
-		manager.SetActive(true);
+		gameParams = BuildLevel();
 
 		tealc = new GameObject("Tealc");
 		tealc.SetActive(false);

@@ -36,21 +36,7 @@ public class DialogTests : SceneTest
 	// Lines: text/timeStay pairs; the first has the wave and a voice held by "GuardVoice".
 	NonCinematicDialog Level(params object[] lines)
 	{
-		new GameObject("HUD");
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
-		player = new GameObject("Player");
-		player.AddComponent<PlayerController>();
-		GameObject manager = new GameObject("GameManager");
-		manager.SetActive(false);
-		GameParams gameParams = manager.AddComponent<GameParams>();
-		manager.AddComponent<GameManager>();
-		manager.AddComponent<CombatManager>();
-		manager.AddComponent<TouchControl>();
-		gameParams.camera2D = camera.camera;
-		gameParams.activePlayer = player;
-		manager.SetActive(true);
+		player = BuildLevel().activePlayer;
 		guard = Npc("Guard", -3);
 		farmer = Npc("Farmer", 5);
 		receiver = new GameObject("Quest").AddComponent<DialogReceiver>();

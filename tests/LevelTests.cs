@@ -9,24 +9,11 @@ public class LevelTests : SceneTest
 {
 	private GameObject player;
 
-	// The example's objects; the manager is built inactive, as a scene holds it.
 	private GameParams Level(bool menu = false)
 	{
-		new GameObject("HUD");
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
-		player = new GameObject("Player");
-		player.AddComponent<BoxCollider>();
-		player.AddComponent<PlayerController>();
-		GameObject manager = new GameObject("GameManager");
-		manager.SetActive(false);
-		manager.AddComponent<GameManager>();
-		manager.AddComponent<CombatManager>();
-		manager.AddComponent<TouchControl>();
-		GameParams gameParams = manager.AddComponent<GameParams>();
-		gameParams.activePlayer = player;
+		GameParams gameParams = BuildLevel(false);
 		gameParams.isMenuScene = menu;
+		player = gameParams.activePlayer;
 		return gameParams;
 	}
 

@@ -7,27 +7,6 @@ using Xunit;
 /// </summary>
 public class MediaTests : SceneTest
 {
-	// What a level holds: HUD, main camera, the GameManager with GameParams.
-	static GameParams BuildLevel()
-	{
-		new GameObject("HUD");
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
-		GameObject player = new GameObject("Player");
-		player.AddComponent<PlayerController>();
-		GameObject manager = new GameObject("GameManager");
-		manager.SetActive(false);
-		manager.AddComponent<GameManager>();
-		manager.AddComponent<CombatManager>();
-		manager.AddComponent<TouchControl>();
-		GameParams gameParams = manager.AddComponent<GameParams>();
-		gameParams.camera2D = camera.camera;
-		gameParams.activePlayer = player;
-		manager.SetActive(true);
-		return gameParams;
-	}
-
 	[Fact]
 	public void TouchControlFollowsTheMouse()
 	{
