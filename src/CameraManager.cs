@@ -2,13 +2,12 @@ using UnityEngine;
 
 public class CameraManager
 {
-	public Camera currentCamera;
 	public CameraTrigger LastTrigger;
 	public bool HelpingDirectionActive;
 
-	// The camera in use; Camera.main when none was set.
+	// The camera in use: gameplay's main camera.
 	public Camera GetCurrentCamera()
 	{
-		return currentCamera != null ? currentCamera : Camera.main;
+		return Camera.main;
 	}
 }

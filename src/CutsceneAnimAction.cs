@@ -25,7 +25,7 @@ public class CutsceneAnimAction : CutsceneAction
 		get
 		{
 			Entity entity = group.Target.GetComponent<Entity>();
-			Animation anim = entity != null && entity.modelObject != null ? entity.modelObject.animation : group.Target.animation;
+			Animation anim = entity != null ? entity.ModelAnimation : group.Target.animation;
 			if (anim[clip.name] == null)
 				anim.AddClip(clip, clip.name);
 			return anim;

@@ -18,10 +18,16 @@ public class Entity : MonoBehaviour
 		PlayIdle(true);
 	}
 
+	// The Animation of the model, or the entity's own when it has no model.
+	public Animation ModelAnimation
+	{
+		get { return modelObject != null ? modelObject.animation : animation; }
+	}
+
 	// The model goes back to its idle clip, cross-faded or at once.
 	public void PlayIdle(bool crossFade)
 	{
-		Animation anim = modelObject != null ? modelObject.animation : animation;
+		Animation anim = ModelAnimation;
 		if (anim == null || defaultAnimation == null)
 			return;
 		if (anim[defaultAnimation.name] == null)

@@ -62,7 +62,7 @@ public class StateTarget
 		get
 		{
 			Entity entity = target.GetComponent<Entity>();
-			return entity != null && entity.modelObject != null ? entity.modelObject.animation : target.animation;
+			return entity != null ? entity.ModelAnimation : target.animation;
 		}
 	}
 
