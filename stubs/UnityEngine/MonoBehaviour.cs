@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine 4.x API): MonoBehaviour, coroutines, Invoke.
+// Stand-in for the Unity engine (UnityEngine 4.x API): MonoBehaviour, coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,13 +13,8 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) => this.seconds = seconds;
 	}
 
-	// Both resume on the next frame.
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal string method;
 		internal IEnumerator root;
 		internal bool done;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -75,23 +70,18 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		List<Coroutine> routines = new List<Coroutine>();
-		List<(string name, double at)> invokes = new List<(string, double)>();
 
-		public static void print(object message) => Debug.Log(message);
-		public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			var e = Messages.Invoke(this, methodName, value, false, out _) as IEnumerator;
+			var e = Messages.Invoke(this, methodName, null, true, out _) as IEnumerator;
 			if (e == null)
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-			return e == null ? null : Begin(e, methodName);
+			return e == null ? null : StartCoroutine(e);
 		}
 
-		Coroutine Begin(IEnumerator routine, string method)
+		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			var co = new Coroutine(routine) { method = method };
+			var co = new Coroutine(routine);
 			routines.Add(co);
 			Resume(co);
 			return co;
@@ -105,42 +95,26 @@ namespace UnityEngine
 				routines.Add(c);
 		}
 
-		public void StopCoroutine(string methodName) => Stop(c => c.method == methodName);
-		public void StopAllCoroutines() => Stop(c => true);
-
-		void Stop(Predicate<Coroutine> match)
+		public void StopAllCoroutines()
 		{
-			foreach (var c in routines.FindAll(match))
+			foreach (var c in routines)
 				c.done = true;
-			routines.RemoveAll(match);
+			routines.Clear();
 		}
-
-		public void Invoke(string methodName, float time) => invokes.Add((methodName, Time.t + time));
 
 		// Each frame while the object is active.
 		internal void Tick()
 		{
-			foreach (var i in invokes.ToArray())
-				if (Time.t >= i.at - 1e-5 && invokes.Remove(i))
-					Messages.Call(this, i.name);
 			foreach (var c in routines.ToArray())
 				if (c.Ready)
 					Resume(c);
 			routines.RemoveAll(c => c.done);
 		}
 
-		internal void Kill()
-		{
-			StopAllCoroutines();
-			invokes.Clear();
-		}
+		internal void Kill() => StopAllCoroutines();
 
 		internal override void Message(string name) => Messages.Call(this, name);
 
-		internal override void Cloned()
-		{
-			routines = new List<Coroutine>();
-			invokes = new List<(string, double)>();
-		}
+		internal override void Cloned() => routines = new List<Coroutine>();
 	}
 }
