@@ -228,7 +228,7 @@ public class Cutscene : MonoBehaviour
   				.AddTransform();
   			// Only the main branch's cutscene promotes its first camera to the tagged main camera.
   			if(transform.parent.gameObject.GetComponent<Conversation>().MainBranch.cutscene == this 
-  				&& cameras[i] == firstCamera)
+  				&& cameras[i] == firstCamera.gameObject)
   			{
   				cameras[i].gameObject.SetActive(true);
   				cameras[i].GetComponent<Camera>().enabled = true;

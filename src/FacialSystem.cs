@@ -444,7 +444,7 @@ public class StateBlender {
     }
 
     public void CrossFade(string clip, float targetPosition, float targetWeight) {
-        this.targetPosition = 1.0f;
+        this.targetPosition = targetPosition;
         this.targetWeight = targetWeight;
 
         // A clip name not found on the object is treated as null, which means fade out.
@@ -481,7 +481,7 @@ public class StateBlender {
     }
 
     public void ForceCrossFade(string clip, float targetPosition, float targetWeight) {
-        this.targetPosition = 1.0f;
+        this.targetPosition = targetPosition;
         this.targetWeight = targetWeight;
 
         if(clip != null && parent.animation[clip] == null) {

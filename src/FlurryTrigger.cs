@@ -189,7 +189,7 @@ public class FlurryTrigger : MonoBehaviour
 		if (levelID==LevelID.None)
 			return;
 		
-		FlurryAndroid.logEvent("MMEpisode1Press", false);
+		FlurryAndroid.logEvent("MMHistoryPress", false);
 
 	}
 	public static void SkipCinematicButton()

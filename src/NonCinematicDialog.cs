@@ -50,9 +50,8 @@ public class NonCinematicDialog : ScriptableObject
 		processedSentenceList = new List<NonCinematicDialogSentence>();
 		
 		System.Random rand = new System.Random( DateTime.Now.Millisecond );
-		// The casts bind before the multiply, so 3.7 and 6.2 become 3000 and 6000 ms; the result
-		// lies in [min, max) seconds and is drawn once per Init.
-		timeBetweenTexts = (float)( rand.Next( (int)minTimeBetweenTexts*1000 , (int)maxTimeBetweenTexts*1000 ) / 1000f );
+		// The result lies in [min, max) seconds, to the millisecond, and is drawn once per Init.
+		timeBetweenTexts = (float)( rand.Next( (int)(minTimeBetweenTexts*1000) , (int)(maxTimeBetweenTexts*1000) ) / 1000f );
 		
 		timeleft = 0;
 		timeleft2 = 0;

@@ -56,7 +56,7 @@ public class CutsceneTests : SceneTest
 		Act<CutsceneCameraAction>(cs.GetGroup(0), 0, 3, 3).targetCamera = shotB.camera;
 		CutsceneSubtitleAction line = Act<CutsceneSubtitleAction>(cs.GetGroup(1), 0, 0.5f, 2);
 		line.entityName = speaker;
-		line.text = "Indeed.";
+		line.text = "Indeed.\nKree!";
 		line = Act<CutsceneSubtitleAction>(cs.GetGroup(1), 0, 3, 2);
 		line.entityName = "Oneill";
 		line.text = "Let's go.";
@@ -96,6 +96,21 @@ public class CutsceneTests : SceneTest
 		Input.SetMouseButton(0, false);
 	}
 
+	// A finger put down on a device, away from the HUD.
+	static void Touch()
+	{
+		Application.platform = RuntimePlatform.Android;
+		Input.touches = new[] { new Touch { position = new Vector2(10, 10), phase = TouchPhase.Began } };
+		Run(1);
+		Input.touches = null;
+		Application.platform = RuntimePlatform.WindowsEditor;
+	}
+
+	float PanelLines
+	{
+		get { return gameParams.CinematicDialogPanel.transform.localScale.y; }
+	}
+
 	[Fact]
 	public void ConversationPlaysItsCutsceneWithSubtitles()
 	{
@@ -104,7 +119,9 @@ public class CutsceneTests : SceneTest
 		Run(10);
 		Assert.True(InCinematic);
 		Assert.True(shotA.camera.enabled && !shotB.camera.enabled && Talking);
-		Assert.Equal("<C8A050>Teal'c: <->Indeed.", Subtitle);
+		Assert.Equal("MainCamera", shotA.tag);
+		Assert.Equal("<C8A050>Teal'c: <->Indeed.\nKree!", Subtitle);
+		Assert.Equal(2, PanelLines);
 		Run(5);
 		Assert.Equal("Angry", tealc.GetComponent<FacialSystem>().Mood);
 		Run(10);
@@ -112,6 +129,7 @@ public class CutsceneTests : SceneTest
 		Run(7);
 		Assert.True(shotB.camera.enabled && !shotA.camera.enabled);
 		Assert.Equal("<5AA0FF>O'Neill: <->Let's go.", Subtitle);
+		Assert.Equal(1, PanelLines);
 		Assert.Equal(string.Empty, tealc.GetComponent<FacialSystem>().Mood);
 		Run(30);
 		Assert.Equal(CutsceneState.Stopped, cs.state);
@@ -139,8 +157,9 @@ public class CutsceneTests : SceneTest
 		tealc.transform.position = new Vector3(1, 2, 3);
 		conv.Run();
 		Run(3);
-		Click();
+		Touch();
 		Assert.Equal(0.5f, cs.playhead, 3);
+		Assert.Equal(CutsceneState.Playing, cs.state);
 		Run(5);
 		Click();
 		Assert.Equal(3, cs.playhead, 3);

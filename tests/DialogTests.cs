@@ -115,13 +115,15 @@ public class DialogTests : SceneTest
 		NonCinematicDialog dialog = Level("A", 0.5f, "B", 0.5f, "C", 0.5f);
 		dialog.randomText = true;
 		dialog.dontLoop = false;
+		dialog.minTimeBetweenTexts = dialog.maxTimeBetweenTexts = 0.5f;
 		Begin();
-		// Each line shows for 0.5 s, then the panel hides for 1 s.
+		// Each line shows for 0.5 s, then the panel hides for 0.5 s.
 		List<string> seen = new List<string>();
 		for (string last = null; Time.time < 10 && seen.Count < 4; last = Label, Run(1))
 			if (Label != null && last == null)
 				seen.Add(Label);
 		Assert.Equal(4, seen.Count);
+		Assert.InRange(Time.time, 3, 3.25f);
 		List<string> firstThree = seen.GetRange(0, 3);
 		firstThree.Sort();
 		Assert.Equal(new List<string> { "A", "B", "C" }, firstThree);

@@ -126,6 +126,8 @@ public class FaceTests : SceneTest
 		face.PlayViseme(new Viseme { clip = "VisemeA", weight = 1 });
 		Run(3, 0.05f);
 		Assert.Equal(1f, State(npc, "VisemeA").weight);
+		// It is held at the viseme's position of 0.6, then the frame plays 0.05 of the clip.
+		Assert.Equal(0.65f, State(npc, "VisemeA").normalizedTime, 3);
 
 		// Completes: the new viseme rises to its weight while the old one falls, then is disabled.
 		face.PlayViseme(new Viseme { clip = "VisemeO", weight = 0.5f });

@@ -236,6 +236,7 @@ public class LevelTests : SceneTest
 			PlayerPrefs.SetInt("Episode0_Chapter0_Progress", i * 50);
 			Assert.Equal("MMEpisode2Press" + extra[i] + "\n", Log(FlurryTrigger.MMEpisode2Press).Replace("Flurry logEvent: ", ""));
 		}
+		Assert.Equal("Flurry logEvent: MMHistoryPress\n", Log(FlurryTrigger.MMHistoryPress));
 	}
 
 	[Fact]

@@ -52,7 +52,7 @@ namespace UnityEngine
 
 	public enum EventType { MouseDown, MouseUp, MouseMove, MouseDrag, KeyDown, KeyUp, ScrollWheel, Repaint, Layout, DragUpdated, DragPerform, Ignore, Used }
 
-	// One per frame: MouseDown when a button went down, else Repaint.
+	// One per frame: MouseDown when a button went down or a touch began, else Repaint.
 	public sealed class Event
 	{
 		public static Event current = new Event();
@@ -63,7 +63,14 @@ namespace UnityEngine
 		internal static void BeginFrame()
 		{
 			var t = Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1) || Input.GetMouseButtonDown(2) ? EventType.MouseDown : EventType.Repaint;
-			current = new Event { type = t, rawType = t, mousePosition = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y) };
+			Vector2 at = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+			for (int i = 0; i < Input.touchCount && t != EventType.MouseDown; i++)
+				if (Input.GetTouch(i).phase == TouchPhase.Began)
+				{
+					t = EventType.MouseDown;
+					at = Input.GetTouch(i).position;
+				}
+			current = new Event { type = t, rawType = t, mousePosition = new Vector2(at.x, Screen.height - at.y) };
 		}
 	}
 
