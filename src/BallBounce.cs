@@ -18,7 +18,7 @@ public class BallBounce : MonoBehaviour {
 	{
 		float dt = Time.fixedDeltaTime * timescale;
 		
-		float accel = -9.81f * dt;
+		float accel = -9.81f;
 	
 		if(py < ground) 
 		{
