@@ -377,10 +377,10 @@ public class StateBlender {
     public void Update() {
         if(stateB != null) {
             // B rises to targetWeight while A falls to 0. B replaces A once A reaches 0, or, with
-            // no A, once B reaches its target.
+            // no A or when B is A's own state, once B reaches its target.
             stateB.weight = Mathf.Min(stateB.weight + blendSpeed * Time.deltaTime, targetWeight);
 
-            if(stateA != null && stateA.weight > 0) {
+            if(stateA != null && stateA != stateB && stateA.weight > 0) {
                 stateA.weight = Mathf.Max(stateA.weight - blendSpeed * Time.deltaTime, 0);
 
                 if(stateA.weight == 0) {

@@ -93,7 +93,7 @@ public class PhonemeSyncModule : LipSyncModule {
     /// Preloads phoneme data for the new clip. With no source, the face drops its current viseme.
     /// </summary>
     public void OnSoundSynced() {
-        if(meshName != null && owner.sourceSound != null) {
+        if(meshName != null && owner.sourceSound != null && owner.sourceSound.clip != null) {
             Singleton<FacialManager>.Instance.PreloadPhonemeData(owner.sourceSound.clip.name);
         }
 

@@ -93,6 +93,7 @@ public class FaceTests : SceneTest
 	{
 		GameObject npc = Npc("NPCModel", FaceClips, true);
 		GameObject noClips = Npc("NPCModel", new string[0], true);
+		Npc("NPCModel", FaceClips, true).GetComponent<AudioSource>().clip = null; // its voice is not set yet
 		AudioSource voice = npc.GetComponent<AudioSource>();
 
 		RunTo(voice, 0.3f);
