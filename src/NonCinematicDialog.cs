@@ -57,8 +57,8 @@ public class NonCinematicDialog : ScriptableObject
 		timeleft2 = 0;
 		destroyDialog = false;
 		delayTimeLeft = delayatstart;
-		// Both working lists are refilled from sentenceList; the random list is appended to, not
-		// replaced, so a second Init adds a second copy of each sentence.
+		// Both working lists are refilled from sentenceList, so a second Init starts them afresh.
+		sentenceListRandom.Clear();
 		if(sentenceList.Count > 0){
 			for(int i=0 ; i < sentenceList.Count ; i++){
 				sentenceListRandom.Add(sentenceList[i]);
@@ -176,9 +176,8 @@ public class NonCinematicDialog : ScriptableObject
 		else{
 			GameObject NonCinematicDialogPanel = Global.Instance.gameParams.NonCinematicDialogPanel;
 			NonCinematicDialogPanel.gameObject.SetActive(false);
-			// This branch runs when the dialog is disabled, and it reads currentText without a
-			// null check.
-			if(currentText.attachedAnimation != null){
+			// This branch runs when the dialog is disabled, when currentText may already be null.
+			if(currentText != null && currentText.attachedAnimation != null){
 				foreach(GameObject npc in npcAttachedList){
 					if(npc != null){
 						if(npc.GetComponent<Controller>() != null){
@@ -311,7 +310,6 @@ public class NonCinematicDialog : ScriptableObject
 		else
 		{
 			enabled = false;
-			currentText = null;
 			if(activateHeadLookWhenFinish){
 				PlayIdle();
 				foreach(GameObject npc in npcAttachedList){
@@ -323,6 +321,7 @@ public class NonCinematicDialog : ScriptableObject
 					}
 				}
 			}
+			currentText = null;
 		}
 		if(enabled){
 			LaunchAnim(currentText);
@@ -362,7 +361,6 @@ public class NonCinematicDialog : ScriptableObject
 			if(dontLoop || justOneSentence)
 			{
 				enabled = false;
-				currentText = null;
 				if(activateHeadLookWhenFinish){
 					PlayIdle();
 					foreach(GameObject npc in npcAttachedList){
@@ -374,6 +372,7 @@ public class NonCinematicDialog : ScriptableObject
 						}
 					}
 				}
+				currentText = null;
 			}
 			else
 			{

@@ -139,6 +139,7 @@ public class DialogTests : SceneTest
 		Assert.Equal("Hello", Label);
 		Run(40);
 		Assert.False(dialog.enabled);
+		dialog.Update(); // finished, with no line left
 		Assert.Equal(1, receiver.calls);
 		Assert.Null(Label);
 
