@@ -69,7 +69,7 @@ public class PointOfInterestTrigger : MonoBehaviour
 			if (pointOfInterestButton != null) {
 				pointOfInterestButton.gameObject.SetActive(false);
 			}
-		} else {
+		} else if (!Global.Instance.gameManager.IsInCinematic) {
 			isInCinematic = false;
 		}
 			
