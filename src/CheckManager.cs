@@ -66,8 +66,7 @@ public class CheckManager : Singleton<CheckManager>
 			}
 		}
 		
-		// Sorting compares enum names as strings, so the order is alphabetical, not by severity
-		// value.
-		mGlobalStatusError.Sort(delegate(StatusError p1, StatusError p2) { return Enum.GetName(typeof(ErrorLevel), p1.errorLevel).CompareTo(Enum.GetName(typeof(ErrorLevel), p2.errorLevel)); });
+		// Sorted by severity value, errors first.
+		mGlobalStatusError.Sort(delegate(StatusError p1, StatusError p2) { return p1.errorLevel.CompareTo(p2.errorLevel); });
 	}
 }
