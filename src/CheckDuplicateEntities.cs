@@ -12,23 +12,23 @@ public class CheckDuplicateEntities
 	{
 		// FindObjectsOfType returns only active loaded objects, so inactive entities are not
 		// counted.
-		Entity[] caldero = UnityEngine.Object.FindObjectsOfType(typeof(Entity)) as Entity[];
-		System.Collections.Generic.Dictionary<string, int> audi = new System.Collections.Generic.Dictionary<string, int>{};
-		System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<GameObject>> ferrari = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<GameObject>>{};
-		// Entities are grouped by GameObject name: audi counts each name, and ferrari holds the
-		// objects that share it.
-		foreach(Entity colegio in caldero)
+		Entity[] entities = UnityEngine.Object.FindObjectsOfType(typeof(Entity)) as Entity[];
+		Dictionary<string, int> nameCounts = new Dictionary<string, int>();
+		Dictionary<string, List<GameObject>> objectsByName = new Dictionary<string, List<GameObject>>();
+		// Entities are grouped by GameObject name: nameCounts counts each name, and objectsByName
+		// holds the objects that share it.
+		foreach(Entity entity in entities)
 		{
-			if(!audi.ContainsKey(colegio.name)){
-				audi.Add(colegio.name, 1);
-				List<GameObject> footballTeam = new List<GameObject>();
-				footballTeam.Add(colegio.gameObject);
-				ferrari.Add(colegio.name, footballTeam);
+			if(!nameCounts.ContainsKey(entity.name)){
+				nameCounts.Add(entity.name, 1);
+				List<GameObject> sameName = new List<GameObject>();
+				sameName.Add(entity.gameObject);
+				objectsByName.Add(entity.name, sameName);
 			}else{
-				// For example, three entities named Crate give audi["Crate"] = 3 and three objects
-				// in ferrari["Crate"].
-				audi[colegio.name]++;
-				ferrari[colegio.name].Add(colegio.gameObject);
+				// For example, three entities named Crate give nameCounts["Crate"] = 3 and three
+				// objects in objectsByName["Crate"].
+				nameCounts[entity.name]++;
+				objectsByName[entity.name].Add(entity.gameObject);
 			}
 		}
 	}

@@ -52,17 +52,17 @@ public class CheckManager : Singleton<CheckManager>
 	{
 		mGlobalStatusError.Clear();
 		
-		foreach(Type ns in m_aChecks)
+		foreach(Type checkType in m_aChecks)
 		{
-			if (ns != null)
+			if (checkType != null)
 			{
-				SceneCheck newEvent = m_asm.CreateInstance(ns.FullName,true,BindingFlags.CreateInstance,null,null,null,null) as SceneCheck;
+				SceneCheck check = m_asm.CreateInstance(checkType.FullName,true,BindingFlags.CreateInstance,null,null,null,null) as SceneCheck;
 				// A single instance that fails to create stops the run, and the list is then left
 				// unsorted.
-				if(newEvent == null)
+				if(check == null)
 					return;
 				
-				mGlobalStatusError.AddRange(newEvent.ExecuteCheck());
+				mGlobalStatusError.AddRange(check.ExecuteCheck());
 			}
 		}
 		

@@ -1076,7 +1076,7 @@ public class Cutscene : MonoBehaviour
 
   				for (int tn = 0; tn < g.GetTrackCount(); tn++)
   				{
-  					bool isCondiczionEnd = false;
+  					bool lastActionPlaying = false;
   					CutsceneAction[] actions = g.GetTrack(tn).GetActionsInInterval(0, time);
   					
   					// Apply each action in sequence
@@ -1090,13 +1090,13 @@ public class Cutscene : MonoBehaviour
   							&& action.StartSecond <= time && action.StartSecond + action.DurationSeconds >= time)
   						{
   							playingClipActions.Add(action);
-  							isCondiczionEnd = true;
+  							lastActionPlaying = true;
   							action.dontStop = true;
   						}
   					}
 
   					// Avoid wrong positioning by simulating the last right animation of all previous actions
-  					if (!isCondiczionEnd && actions.Length > 0)
+  					if (!lastActionPlaying && actions.Length > 0)
   					{
   						if(( actions[actions.Length-1].GetType() == typeof(CutsceneAnimAction))
   							|| ( actions[actions.Length-1].GetType() == typeof(CutsceneMoodAction)))
@@ -1104,8 +1104,8 @@ public class Cutscene : MonoBehaviour
   							// Samples the last anim or mood action 0.1 seconds before its end, so
   							// the character holds that action's final pose. Example: start 2,
   							// duration 3 gives a sample at 4.9.
-  							float tt = actions[actions.Length-1].StartSecond + actions[actions.Length-1].DurationSeconds -0.1f;
-	  						actions[actions.Length-1].Apply(tt);
+  							float sampleTime = actions[actions.Length-1].StartSecond + actions[actions.Length-1].DurationSeconds -0.1f;
+	  						actions[actions.Length-1].Apply(sampleTime);
 	  						playingClipActions.Add(actions[actions.Length-1]);
 	  					}
   					}

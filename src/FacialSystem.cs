@@ -232,9 +232,9 @@ public class FacialSystem : MonoBehaviour {
             return skinned.sharedMesh.name;
         } else {
             for(int i = 0; i < obj.transform.GetChildCount (); i++) {
-                string smr = GetMeshName(obj.transform.GetChild(i).gameObject);
-                if(smr != null) {
-                    return smr;
+                string childMeshName = GetMeshName(obj.transform.GetChild(i).gameObject);
+                if(childMeshName != null) {
+                    return childMeshName;
                 }
             }
         }

@@ -10,28 +10,28 @@ public class FindAssets
 	
 	public static string[] GetAllAssets(string path)
 	{
-			// Application.dataPath has no trailing slash, so path should start with "/", for
-			// example "/Prefabs".
-			string[] jijiji = Directory.GetFiles(Application.dataPath + path, "*.*", SearchOption.AllDirectories);
+		// Application.dataPath has no trailing slash, so path should start with "/", for
+		// example "/Prefabs".
+		string[] files = Directory.GetFiles(Application.dataPath + path, "*.*", SearchOption.AllDirectories);
 		// Files ending in .meta or .unity are dropped; the match is case-sensitive.
-		string[] hahaha = Array.FindAll(jijiji, delegate (string name) {
+		string[] withoutMeta = Array.FindAll(files, delegate (string name) {
 			return !name.EndsWith(".meta");
 		});
-		string[] hohoho = Array.FindAll(hahaha, delegate (string name) {
+		string[] assets = Array.FindAll(withoutMeta, delegate (string name) {
 			return !name.EndsWith(".unity");
 		});
-		for (int i = 0; i < hohoho.Length; i++) {
+		for (int i = 0; i < assets.Length; i++) {
 			// dataPath ends in /Assets, so cutting from just after that slash leaves "Assets/...";
 			// backslashes then become "/".
-			hohoho[i] = hohoho[i].Substring(hohoho[i].IndexOf("/Assets") + 1);
-			hohoho[i] = hohoho[i].Replace("\\", "/");
+			assets[i] = assets[i].Substring(assets[i].IndexOf("/Assets") + 1);
+			assets[i] = assets[i].Replace("\\", "/");
 		}
-		hohoho = GetAssetsNames(hohoho);
-		foreach(string lalala in hohoho)
+		assets = GetAssetsNames(assets);
+		foreach(string asset in assets)
 		{
-			Debug.Log(lalala);
+			Debug.Log(asset);
 		}
-			return hohoho;
+		return assets;
 	}
 	
 	/// <summary>
@@ -48,35 +48,35 @@ public class FindAssets
 	}
 	
 	public static string[] GetCleanAssetNames(string header, string path){
-		string[] jijiji = Directory.GetFiles(Application.dataPath + path, "*.*", SearchOption.AllDirectories);
-		string[] hahaha = Array.FindAll(jijiji, delegate (string name) {
+		string[] files = Directory.GetFiles(Application.dataPath + path, "*.*", SearchOption.AllDirectories);
+		string[] withoutMeta = Array.FindAll(files, delegate (string name) {
 			return !name.EndsWith(".meta");
 		});
-		string[] hohoho = Array.FindAll(hahaha, delegate (string name) {
+		string[] assets = Array.FindAll(withoutMeta, delegate (string name) {
 			return !name.EndsWith(".unity");
 		});
-		for (int i = 0; i < hohoho.Length; i++) {
-			hohoho[i] = hohoho[i].Substring(hohoho[i].IndexOf("/Assets") + 1);
-			hohoho[i] = hohoho[i].Replace("\\", "/");
+		for (int i = 0; i < assets.Length; i++) {
+			assets[i] = assets[i].Substring(assets[i].IndexOf("/Assets") + 1);
+			assets[i] = assets[i].Replace("\\", "/");
 		}
-		hohoho = GetAssetsNames(hohoho);
+		assets = GetAssetsNames(assets);
 		// header is matched case-sensitively against the bare file name.
-		return Array.FindAll(hohoho, delegate (string name) {
+		return Array.FindAll(assets, delegate (string name) {
 			return name.StartsWith(header);
 		});
 	}
 	
 	public static string[] GetFullPathAssetNames(string header, string path){
-		string[] jijiji = Directory.GetFiles(Application.dataPath + path, "*.*", SearchOption.AllDirectories);
-		string[] hahaha = Array.FindAll(jijiji, delegate (string name) {
+		string[] files = Directory.GetFiles(Application.dataPath + path, "*.*", SearchOption.AllDirectories);
+		string[] withoutMeta = Array.FindAll(files, delegate (string name) {
 			return !name.EndsWith(".meta");
 		});
-		string[] hohoho = Array.FindAll(hahaha, delegate (string name) {
+		string[] assets = Array.FindAll(withoutMeta, delegate (string name) {
 			return !name.EndsWith(".unity");
 		});
 		// Here header is tested against the full disk path from Directory.GetFiles, so it must
 		// include the dataPath prefix.
-		return Array.FindAll(hohoho, delegate (string name) {
+		return Array.FindAll(assets, delegate (string name) {
 			return name.StartsWith(header);
 		});
 	}

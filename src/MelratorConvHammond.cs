@@ -5,11 +5,11 @@ public class MelratorConvHammond : MonoBehaviour {
 	
 	public GameObject objetoTexto;
 	
-	MelratorGUITexT someScript;
+	MelratorGUITexT textScript;
 	
 	void OnTriggerEnter()
 	{
-		someScript = objetoTexto.GetComponent<MelratorGUITexT>();	
+		textScript = objetoTexto.GetComponent<MelratorGUITexT>();	
 		// The coroutine is started by name, so renaming LanzaConv breaks this without a compile
 		// error.
 		StartCoroutine("LanzaConv");
@@ -17,10 +17,10 @@ public class MelratorConvHammond : MonoBehaviour {
 	
 	IEnumerator LanzaConv()
 	{
-		StartCoroutine(someScript.LanzarTexto("Hammond: Dirijase a la sala del Stargate", 2f));
+		StartCoroutine(textScript.LanzarTexto("Hammond: Dirijase a la sala del Stargate", 2f));
 		// This waits as long as the first caption is shown before the second line appears.
 		yield return new WaitForSeconds(2);
-		StartCoroutine(someScript.LanzarTexto("Hammond: sus compañeros le esperan alli", 4f));
+		StartCoroutine(textScript.LanzarTexto("Hammond: sus compañeros le esperan alli", 4f));
 	
 	}
 	

@@ -8,21 +8,21 @@ using System.Collections;
 public class PelnorixConversacionPoblado : MonoBehaviour {
 	
 	public GameObject objetoTexto;
-	private MelratorGUITexT someScript;
+	private MelratorGUITexT textScript;
 	
 	void OnTriggerEnter()
 	{
-		someScript = objetoTexto.GetComponent<MelratorGUITexT>();	
+		textScript = objetoTexto.GetComponent<MelratorGUITexT>();	
 		StartCoroutine("LanzaConv");
 	}
 	
 	IEnumerator LanzaConv()
 	{
-		StartCoroutine(someScript.LanzarTexto("Hammond: Dirijase a la sala del Stargate", 2f));
+		StartCoroutine(textScript.LanzarTexto("Hammond: Dirijase a la sala del Stargate", 2f));
 		// The two-second wait matches the first caption's display time, so the second line follows
 		// it.
 		yield return new WaitForSeconds(2);
-		StartCoroutine(someScript.LanzarTexto("Hammond: sus compañeros le esperan alli", 4f));
+		StartCoroutine(textScript.LanzarTexto("Hammond: sus compañeros le esperan alli", 4f));
 	}
 	
 }
