@@ -785,58 +785,58 @@ public class Cutscene : MonoBehaviour
   						var entityStr = "<" + GetStringColor(currentSubtitleAction.GetEntityName()) + ">";
   						var entityName = Singleton<LocalizationManager>.Instance.GetLocalizedEntry(currentSubtitleAction.GetEntityName());
 
-  						if (entityName == "Tealc" && Global.Instance.gameManager.Localization == LocalizationManager.de_DE)
+  						if (entityName == "Tealc" && Global.Instance.gameManager.Localization == LocalizationManager.ru_RU)
 							entityName = "Тил'к";
-						else if (entityName == "Tealc" && Global.Instance.gameManager.Localization == LocalizationManager.fr_FR)
+						else if (entityName == "Tealc" && Global.Instance.gameManager.Localization == LocalizationManager.uk_UA)
 							entityName = "Тіл'к";
 						else if (entityName == "Tealc")
 							entityName = "Teal'c";
 
-						else if(entityName == "Oneill" && Global.Instance.gameManager.Localization == LocalizationManager.de_DE)
+						else if(entityName == "Oneill" && Global.Instance.gameManager.Localization == LocalizationManager.ru_RU)
 							entityName = "О'Нилл";
-						else if(entityName == "Oneill" && Global.Instance.gameManager.Localization == LocalizationManager.fr_FR)
+						else if(entityName == "Oneill" && Global.Instance.gameManager.Localization == LocalizationManager.uk_UA)
 							entityName = "О'Нілл";
 						else if(entityName == "Oneill")
 							entityName = "O'Neill";
 
-						else if(entityName == "Daniel" && Global.Instance.gameManager.Localization == LocalizationManager.de_DE)
+						else if(entityName == "Daniel" && Global.Instance.gameManager.Localization == LocalizationManager.ru_RU)
 							entityName = "Дэниел";
-						else if(entityName == "Daniel" && Global.Instance.gameManager.Localization == LocalizationManager.fr_FR)
+						else if(entityName == "Daniel" && Global.Instance.gameManager.Localization == LocalizationManager.uk_UA)
 							entityName = "Деніел";
 						else if(entityName == "Daniel")
 							entityName = "Daniel";
 
-						else if(entityName == "Carter" && Global.Instance.gameManager.Localization == LocalizationManager.de_DE)
+						else if(entityName == "Carter" && Global.Instance.gameManager.Localization == LocalizationManager.ru_RU)
 							entityName = "Картер";
-						else if(entityName == "Carter" && Global.Instance.gameManager.Localization == LocalizationManager.fr_FR)
+						else if(entityName == "Carter" && Global.Instance.gameManager.Localization == LocalizationManager.uk_UA)
 							entityName = "Картер";
 						else if(entityName == "Carter")
 							entityName = "Carter";
 
-						else if (entityName == "Hammond" && Global.Instance.gameManager.Localization == LocalizationManager.de_DE)
+						else if (entityName == "Hammond" && Global.Instance.gameManager.Localization == LocalizationManager.ru_RU)
 							entityName = "Хэммонд";
-						else if (entityName == "Hammond" && Global.Instance.gameManager.Localization == LocalizationManager.fr_FR)
+						else if (entityName == "Hammond" && Global.Instance.gameManager.Localization == LocalizationManager.uk_UA)
 							entityName = "Хеммонд";
 						else if (entityName == "Hammond")
 							entityName = "Hammond";
 
-						else if (entityName == "Sekhmet" && Global.Instance.gameManager.Localization == LocalizationManager.de_DE)
+						else if (entityName == "Sekhmet" && Global.Instance.gameManager.Localization == LocalizationManager.ru_RU)
 							entityName = "Сехмет";
-						else if (entityName == "Sekhmet" && Global.Instance.gameManager.Localization == LocalizationManager.fr_FR)
+						else if (entityName == "Sekhmet" && Global.Instance.gameManager.Localization == LocalizationManager.uk_UA)
 							entityName = "Сехмет";
 						else if (entityName == "Sekhmet")
 							entityName = "Sekhmet";
 
-						else if (entityName == "Harriman" && Global.Instance.gameManager.Localization == LocalizationManager.de_DE)
+						else if (entityName == "Harriman" && Global.Instance.gameManager.Localization == LocalizationManager.ru_RU)
 							entityName = "Харриман";
-						else if (entityName == "Harriman" && Global.Instance.gameManager.Localization == LocalizationManager.fr_FR)
+						else if (entityName == "Harriman" && Global.Instance.gameManager.Localization == LocalizationManager.uk_UA)
 							entityName = "Харріман";
 						else if (entityName == "Harriman")
 							entityName ="Harriman";
 
-						else if (entityName == "Jaffa" && Global.Instance.gameManager.Localization == LocalizationManager.de_DE)
+						else if (entityName == "Jaffa" && Global.Instance.gameManager.Localization == LocalizationManager.ru_RU)
 							entityName = "Джаффа";
-						else if (entityName == "Jaffa" && Global.Instance.gameManager.Localization == LocalizationManager.fr_FR)
+						else if (entityName == "Jaffa" && Global.Instance.gameManager.Localization == LocalizationManager.uk_UA)
 							entityName = "Джаффа";
 						else if (entityName == "Jaffa")
 							entityName = "Jaffa";

@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class LocalizationManager
 {
-	public static string de_DE = "de_DE";
-	public static string fr_FR = "fr_FR";
+	public static string ru_RU = "ru_RU";
+	public static string uk_UA = "uk_UA";
 
 	private string language;
 	private Dictionary<string, string> entries = new Dictionary<string, string>();
