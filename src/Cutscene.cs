@@ -634,7 +634,7 @@ public class Cutscene : MonoBehaviour
   						// left to the HUD and does not skip.
   						var mask = 1 << GameParams.hudLayer;
   
-  						if(!Physics.Raycast(r.origin, r.direction, out hit, 50.0f, mask))
+  						if(!Physics.Raycast(r.origin, r.direction, out hit, GameParams.k_RAYCASTMAXDIST, mask))
   						{	// If cursor is not over the HUD
   							Conversation conv = transform.parent.gameObject.GetComponent<Conversation>();
   
@@ -1163,7 +1163,7 @@ public class Cutscene : MonoBehaviour
   	{
   		if (currentSubtitleAction != null)
   		{  // Otherwise it isn't needed
-  			CutsceneAction a = currentSubtitleAction as CutsceneAction;
+  			CutsceneAction a = currentSubtitleAction;
   			// Restarts the stop timer that StopAllCoroutines cleared on pause, again counting from
   			// the current playhead to the subtitle's end second.
   			StartCoroutine(StopAction(a, (a.StartSecond + a.DurationSeconds) - this.playhead));

@@ -66,6 +66,6 @@ public class GoSplinePathMaker : MonoBehaviour
 	public GameObject GetLastGO()
 	{
 		CheckNodes();
-		return Nodes[Nodes.Count - 1] as GameObject;
+		return Nodes[Nodes.Count - 1];
 	}
 }

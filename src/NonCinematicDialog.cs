@@ -51,7 +51,7 @@ public class NonCinematicDialog : ScriptableObject
 		
 		System.Random rand = new System.Random( DateTime.Now.Millisecond );
 		// The result lies in [min, max) seconds, to the millisecond, and is drawn once per Init.
-		timeBetweenTexts = (float)( rand.Next( (int)(minTimeBetweenTexts*1000) , (int)(maxTimeBetweenTexts*1000) ) / 1000f );
+		timeBetweenTexts = rand.Next( (int)(minTimeBetweenTexts*1000) , (int)(maxTimeBetweenTexts*1000) ) / 1000f;
 		
 		timeleft = 0;
 		timeleft2 = 0;
@@ -606,9 +606,7 @@ public class NonCinematicDialog : ScriptableObject
 	
 	private AudioSource PlayAudioClip(AudioClip clip, GameObject soundInObject, float volume, float minDistance, float maxDistance) {
 		
-		AudioSource newSource = SoundManager.PlaySoundInObject(ESoundType.FX, soundInObject, clip, volume, 1.0f, minDistance, maxDistance, currentText.loopSound);
-		
-		return newSource;
+		return SoundManager.PlaySoundInObject(ESoundType.FX, soundInObject, clip, volume, 1.0f, minDistance, maxDistance, currentText.loopSound);
 	}
 	
 	#endregion

@@ -40,9 +40,7 @@ public class PhonemeSyncModule : LipSyncModule {
 
         float time = owner.sourceSound.time + frameTime;
 
-        Viseme v = Singleton<FacialManager>.Instance.GetViseme(owner.sourceSound.clip.name, time, meshName);
-
-        return v;
+        return Singleton<FacialManager>.Instance.GetViseme(owner.sourceSound.clip.name, time, meshName);
     }
 	
 	/// <summary>

@@ -187,7 +187,7 @@ public class TouchControl : MonoBehaviour
 	/// Example: (540, 960) on a 1080x1920 screen gives (0.5, 0.5).
 	/// </summary>
 	public static Vector2 ScreenCoordsToViewport(Vector2 screenCoords) {
-		return new Vector2((float)(screenCoords.x) / Screen.width,
-		                   (float)(screenCoords.y) / Screen.height);
+		return new Vector2(screenCoords.x / Screen.width,
+		                   screenCoords.y / Screen.height);
 	}
 }
