@@ -9,7 +9,7 @@ public class DialogReceiver : MonoBehaviour
 }
 
 /// <summary>
-/// Ambient dialogs (job 13): a level with a guard (nearest the player), a farmer and a container.
+/// Ambient dialogs: a level with a guard (nearest the player), a farmer and a container.
 /// </summary>
 public class DialogTests : SceneTest
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 14-20: touch input, video texture, viewport camera, spline path, bounce, tween samples, phoneme flag.
+/// Touch input, video texture, viewport camera, spline path, bounce, tween samples, phoneme flag.
 /// </summary>
 public class MediaTests : SceneTest
 {
